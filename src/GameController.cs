@@ -64,6 +64,10 @@ public class GameController : MonoBehaviour {
 		menuPause.SetActive(true);
 	}
 	public void OnRestoreClicked() {
+		carController.transform.position = activeRace.startPosition;
+		carController.transform.rotation = Quaternion.identity;
+		carController.speed = 0;
+		OnResumeClicked();
 	}
 	public void OnRaceStartClicked() {
 		changeState(GameState.RACE_START);
