@@ -72,14 +72,9 @@ namespace UnityEngine {
 		}
 	}
 
+	// Only the editor's gizmos use it, and they draw nothing here.
 	public struct Color {
-		public float r, g, b, a;
-
 		public Color(float r, float g, float b, float a) {
-			this.r = r;
-			this.g = g;
-			this.b = b;
-			this.a = a;
 		}
 	}
 

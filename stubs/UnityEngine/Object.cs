@@ -61,7 +61,8 @@ namespace UnityEngine {
 
 		public T[] GetComponentsInChildren<T>() where T : Component {
 			List<T> found = new List<T>();
-			if (GetComponent<T>() != null) found.Add(GetComponent<T>());
+			T own = GetComponent<T>();
+			if (own != null) found.Add(own);
 			foreach (Transform child in transform.children) {
 				found.AddRange(child.gameObject.GetComponentsInChildren<T>());
 			}
