@@ -120,8 +120,8 @@ public class GameController : MonoBehaviour {
 				btnEndRace.SetActive(true);
 	
 				lblCountDown.gameObject.SetActive(true);
-				StartCoroutine(RaceStartCountdown());
-				// The car is held during the countdown; only RACE_ACTIVE releases it.
+				StartCoroutine("RaceStartCountdown");
+				// The car is held during the countdown; RACE_ACTIVE or RACE_END releases it.
 				carController.lockedInPlace = true;
 				break;	
 
@@ -131,6 +131,10 @@ public class GameController : MonoBehaviour {
 				break;
 			
 			case GameState.RACE_END:
+				// A race ended during its countdown must not start, and its car is released.
+				StopCoroutine("RaceStartCountdown");
+				lblCountDown.gameObject.SetActive(false);
+				carController.lockedInPlace = false;
 				btnStartRace.SetActive(true);
 				btnEndRace.SetActive(false);
 	

@@ -139,6 +139,10 @@ public class RaceController : MonoBehaviour {
 	}
 
 	private void OnTriggerEnter(Collider other) {
+		// While a race runs, no start zone may take over from it.
+		if (gameController.activeRace.started) {
+			return;
+		}
 		gameController.activeRace = this;
 		gameController.nativeHandler.hideBannerAd ();
 		ShowBestTime ();
@@ -147,9 +151,9 @@ public class RaceController : MonoBehaviour {
 	}
 	
 	private void OnTriggerExit(Collider other) {
-		// During a race the car leaves the start zone, so the HUD and preview must stay and the
+		// During a race the car leaves start zones, so the HUD and preview must stay and the
 		// banner stays hidden.
-		if (!started) {
+		if (!gameController.activeRace.started) {
 			gameController.topLeftHUD.SetActive (false);
 			PreviewFirstCheckPoint (false);
 			gameController.nativeHandler.showBannerAd ();

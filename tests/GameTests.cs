@@ -187,6 +187,10 @@ public class GameTests : System.IDisposable {
 		Assert.All(new[] { "Checkpoint1", "Checkpoint2", "Checkpoint3" }, name => Assert.False(Shown(name)));
 		Assert.True(Find("StartZone").GetComponent<Renderer>().enabled);
 		Assert.Equal(-1, UserData.GetBestTime("hills"));
+
+		Play("click OnRaceStartClicked", "wait 1", "click OnExitRaceClicked", "click OnForward true", "wait 4");
+		Assert.Equal("Race finished!", Label("LblTime"));
+		Assert.True(Find("Car").transform.position.z > 0);
 	}
 
 	[Fact]

@@ -132,6 +132,8 @@ namespace UnityEngine {
 		internal class Routine {
 			public IEnumerator routine;
 			public double due;
+			public MonoBehaviour target;
+			public string methodName;
 		}
 
 		internal class Invoke {
@@ -193,9 +195,9 @@ namespace UnityEngine {
 		}
 
 		// Messages reach private methods by name, as Unity's do.
-		internal static void Send(Component c, string methodName, object value) {
+		internal static object Send(Component c, string methodName, object value) {
 			MethodInfo m = c.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			if (m != null) m.Invoke(c, m.GetParameters().Length == 0 ? null : new object[] { value });
+			return m != null ? m.Invoke(c, m.GetParameters().Length == 0 ? null : new object[] { value }) : null;
 		}
 	}
 }

@@ -152,6 +152,13 @@ namespace UnityEngine {
 		public void StartCoroutine(IEnumerator routine) {
 			Player.Step(new Player.Routine { routine = routine });
 		}
+		// Only a coroutine started by name can be stopped by name.
+		public void StartCoroutine(string methodName) {
+			Player.Step(new Player.Routine { routine = (IEnumerator)Player.Send(this, methodName, null), target = this, methodName = methodName });
+		}
+		public void StopCoroutine(string methodName) {
+			Player.routines.RemoveAll(r => r.target == this && r.methodName == methodName);
+		}
 		public void InvokeRepeating(string methodName, float time, float repeatRate) {
 			Player.invokes.Add(new Player.Invoke { target = this, methodName = methodName, due = Player.time + time, rate = repeatRate });
 		}
