@@ -108,10 +108,9 @@ public class RaceController : MonoBehaviour {
 		int minutes = efftime / 60;
 		int seconds = efftime % 60;
 		// Only tenths are kept, and no parts are zero-padded: 65.37 formats as "1:5:3".
-		int decimals = (int)((time - (float)efftime)*10f);
+		int decimals = (int)((time - efftime)*10f);
 
-		string strTime = string.Empty + minutes + ":" + seconds + ":" + decimals;
-		return strTime;
+		return minutes + ":" + seconds + ":" + decimals;
 	}
 
 	public void OnCheckpointPassed() {

@@ -8,7 +8,7 @@ public class UIAdapter : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Scales relative to a 1280-wide design: a 640-wide screen gives 0.5.
-		float factor = (float)Screen.width / uiDesignWidth;
+		float factor = Screen.width / uiDesignWidth;
 
 		// Screens under 500 pixels get an extra adjustable factor on top.
 		if (Screen.width < 500)
