@@ -17,10 +17,10 @@ public class FlyCam : MonoBehaviour {
 			
 			// This offset is taken before this frame's turn and move, so the reached-check below
 			// uses the start-of-frame position.
-			Vector3 relativePos = transform.InverseTransformPoint(new Vector3(WaypointCam.waypoints[currentWaypoint].position.x,WaypointCam.waypoints[currentWaypoint].position.y,WaypointCam.waypoints[currentWaypoint].position.z));
+			Vector3 relativePos = transform.InverseTransformPoint(WaypointCam.waypoints[currentWaypoint].position);
 			
 			// Rotate towards waypoint
-			Vector3 targetDir = new Vector3(WaypointCam.waypoints[currentWaypoint].position.x,WaypointCam.waypoints[currentWaypoint].position.y,WaypointCam.waypoints[currentWaypoint].position.z) - transform.position;
+			Vector3 targetDir = WaypointCam.waypoints[currentWaypoint].position - transform.position;
 			Quaternion targetRotation = Quaternion.LookRotation(targetDir);
 			
 			// Slerp covers only a deltaTime * rotateSpeed share of the remaining angle each frame.
